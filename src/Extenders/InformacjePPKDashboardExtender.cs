@@ -1,3 +1,4 @@
+using Soneta.Types;
 using Soneta.Business;
 using Soneta.Kadry;
 using Soneta.Place;
