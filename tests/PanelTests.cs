@@ -88,6 +88,26 @@ public class PanelTests
     }
 
     [Fact]
+    public void RokWsteczIDoPrzoduLiczyPanelePonownie()
+    {
+        Dodaj(new Date(rok, 3, 1), 1, "PPO");
+        Dodaj(new Date(rok - 1, 3, 1), 10, "PPO");
+        var ppk = new InformacjePPKDashboardExtender { Session = session };
+        var ppo = new InformacjePPODashboardExtender { Session = session };
+
+        ppk.OdejmijRok();
+        ppo.OdejmijRok();
+        Assert.Equal(rok - 1, ppk.Rok);
+        Assert.Equal(30m, ppk.SumaPPK);
+        Assert.Equal(10m, ppo.KwotaPPO);
+
+        ppk.DodajRok();
+        ppo.DodajRok();
+        Assert.Equal(3m, ppk.SumaPPK);
+        Assert.Equal(1m, ppo.KwotaPPO);
+    }
+
+    [Fact]
     public void BezPracownikaWebowegoNieMaPracownikaAniSkladek()
     {
         Dodaj(new Date(rok, 3, 1), 1);

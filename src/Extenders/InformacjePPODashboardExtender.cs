@@ -156,15 +156,17 @@ namespace dorbenor.skladnikiplac.UI.Extenders
         }
 
         /// <summary>
-        /// Changes only Rok; the totals are recalculated only by Execute.
+        /// Changes Rok and recalculates the totals for it.
         /// </summary>
         public void DodajRok()
         {
             Rok = Rok + 1;
+            Execute();
         }
         public void OdejmijRok()
         {
             Rok = Rok - 1;
+            Execute();
 
         }
     }
