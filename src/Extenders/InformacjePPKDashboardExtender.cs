@@ -85,11 +85,11 @@ namespace dorbenor.skladnikiplac.UI.Extenders
 
             // Only elements whose payroll list has the "Pulpit" feature set are counted; with no
             // matching elements the sum is zero.
-            SumaPPK = (Soneta.Types.Currency)listaWyplat.Where(x => ((Soneta.Place.PlaceModule.WyplataRow)x.Wyplata).ListaPlac.Features.GetBool("Pulpit")).Sum(x => ((Soneta.Place.PlaceModule.PodatkiRow)((Soneta.Place.PlaceModule.WypElementRow)x).Podatki).PPK.Składka);
+            SumaPPK = (Soneta.Types.Currency)listaWyplat.Where(x => x.Wyplata.ListaPlac.Features.GetBool("Pulpit")).Sum(x => x.Podatki.PPK.Składka);
             // Same filter as the total, summing the employer share.
-            PracodawcaPPK = (Soneta.Types.Currency)listaWyplat.Where(x => ((Soneta.Place.PlaceModule.WyplataRow)x.Wyplata).ListaPlac.Features.GetBool("Pulpit")).Sum(x => ((Soneta.Place.PlaceModule.PodatkiRow)((Soneta.Place.PlaceModule.WypElementRow)x).Podatki).PPK.Pracodawcy); 
+            PracodawcaPPK = (Soneta.Types.Currency)listaWyplat.Where(x => x.Wyplata.ListaPlac.Features.GetBool("Pulpit")).Sum(x => x.Podatki.PPK.Pracodawcy); 
             // Same filter again, summing the employee share.
-            PracownikPPK = (Soneta.Types.Currency)listaWyplat.Where(x => ((Soneta.Place.PlaceModule.WyplataRow)x.Wyplata).ListaPlac.Features.GetBool("Pulpit")).Sum(x => ((Soneta.Place.PlaceModule.PodatkiRow)((Soneta.Place.PlaceModule.WypElementRow)x).Podatki).PPK.Pracownika);
+            PracownikPPK = (Soneta.Types.Currency)listaWyplat.Where(x => x.Wyplata.ListaPlac.Features.GetBool("Pulpit")).Sum(x => x.Podatki.PPK.Pracownika);
         }
 
         /// <summary>

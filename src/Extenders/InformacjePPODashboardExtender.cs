@@ -114,7 +114,7 @@ namespace dorbenor.skladnikiplac.UI.Extenders
 
             var listaWyplat = (Session.GetPlace().WypElementy.WgPracownik[Pracownik][warunek]).Cast<WypElement>().ToList();
             // Only payroll lists flagged "Pulpit" are counted; no matches gives zero.
-            KwotaPPO = (Soneta.Types.Currency)listaWyplat.Where(x => ((Soneta.Place.PlaceModule.WyplataRow)x.Wyplata).ListaPlac.Features.GetBool("Pulpit")).Sum(x => x.Wartosc);
+            KwotaPPO = (Soneta.Types.Currency)listaWyplat.Where(x => x.Wyplata.ListaPlac.Features.GetBool("Pulpit")).Sum(x => x.Wartosc);
         }
 
         /// <summary>
