@@ -94,14 +94,14 @@ namespace dorbenor.skladnikiplac.UI.Extenders
         {
             // Without an employee the start date is Date.Empty, which is also what gets formatted
             // and measured below.
-            Date WorksStart = Pracownik == null ? Date.Empty : Pracownik.Features.GetDate("WorkStart");
+            Date poczatekPracy = Pracownik == null ? Date.Empty : Pracownik.Features.GetDate("WorkStart");
 
-            WorkStart = WorksStart.ToString("dd.MM.yyyy");
+            WorkStart = poczatekPracy.ToString("dd.MM.yyyy");
 
             // Service is counted up to the first day of the current month, so the running month is
             // left out: hired 10.03.2019 and viewed on 20.06.2024 gives the period
             // 10.03.2019–01.06.2024.
-            var staz = new StazPracy(new FromTo(WorksStart, Date.Today.FirstDayMonth()), Session);
+            var staz = new StazPracy(new FromTo(poczatekPracy, Date.Today.FirstDayMonth()), Session);
             var nstaz = staz.Normalizuj();
             // Shown as "(years,months)", for example "(5,2)".
             StazPracyWorkStart = String.Format("({0},{1})", nstaz.Lata, nstaz.Miesiace);
